@@ -25,6 +25,22 @@ public class IRDSOtherPlayers
 }
 
 /// <summary>
+/// Settings of one driver, kept in IRDSLevelLoadVariables.driverSettings.
+/// </summary>
+[Serializable]
+public class DriversSettings
+{
+}
+
+/// <summary>
+/// Which driver takes which car, kept in IRDSLevelLoadVariables.carsDrivers.
+/// </summary>
+[Serializable]
+public class AICarsDrivers
+{
+}
+
+/// <summary>
 /// Race setup options such as drivers, AI, laps, controls and respawn. They can be kept alive
 /// across scene loads.
 /// </summary>
