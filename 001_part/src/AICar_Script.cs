@@ -12,7 +12,7 @@ public class AICar_Script : MonoBehaviour {
     private float inputTorque;
 		
 	
-    public CarControl carControl;
+    public IRDSCarControllInput carControl;
     private Transform currentCarTransform;
     public float passPointDistance = 5f;
     public GameObject[,] lodReference;
@@ -53,7 +53,7 @@ public class AICar_Script : MonoBehaviour {
             carControl.brakeInput = -1 * waypoints[currentWaypoint].carAcceleration;
         }
         else {
-            carControl.motorInput = waypoints[currentWaypoint].carAcceleration;
+            carControl.torqueInput = waypoints[currentWaypoint].carAcceleration;
         }
 
         if (lodLevels > 0) {
