@@ -97,10 +97,8 @@ public class IRDSNavigateTWaypoints : MonoBehaviour
 						{
 							myControllerAI.SetLap(myControllerAI.GetLap() + 1);
 						}
-						// Because of operator precedence, the comparison uses GetPosition() minus
-						// pitExitIndex. The result is a waypoint-index span, not a distance along
-						// the track.
-						myControllerAI.SetPosition( myControllerAI.GetPosition() - IRDSWPManager.pitExitIndex > IRDSWPManager.pitEntryIndex ? IRDSWPManager.pitExitIndex - IRDSWPManager.pitEntryIndex : IRDSWPManager.pitExitIndex + Mathf.Abs( IRDSWPManager.pitEntryIndex - IRDSWPManager.finalWaypoints.Count));
+						// The span of waypoints the pit lane skips is taken off the position.
+						myControllerAI.SetPosition( myControllerAI.GetPosition() - (IRDSWPManager.pitExitIndex > IRDSWPManager.pitEntryIndex ? IRDSWPManager.pitExitIndex - IRDSWPManager.pitEntryIndex : IRDSWPManager.pitExitIndex + Mathf.Abs( IRDSWPManager.pitEntryIndex - IRDSWPManager.finalWaypoints.Count)));
 					}
 					// Both lap-time branches follow the same order: read the elapsed time, restart
 					// the timer, then add the elapsed time to the total.
@@ -167,10 +165,9 @@ public class IRDSNavigateTWaypoints : MonoBehaviour
 					if(!myControllerAI.yellowFlag){
                         myControllerAI.waypointsSpeeds[i] = myControllerAI.GetMaxSpeed(i, IRDSWPManager.finalWaypointsSpeed, IRDSWPManager.finalWaypoints);
 					}else{
-                        // Because of the OR, this check is true for every i except where the two
-                        // limits overlap it on both sides. In practice almost every waypoint gets
-                        // spdLimit.
-                        if (i > myControllerAI.firstWaypointSpdRest && i < myControllerAI.lastWaypointSpdRest || (i > myControllerAI.firstWaypointSpdRest || i < myControllerAI.lastWaypointSpdRest))
+                        // Inside the restricted stretch; the second half is for a stretch that wraps
+                        // past the end of the track.
+                        if (i > myControllerAI.firstWaypointSpdRest && i < myControllerAI.lastWaypointSpdRest || (myControllerAI.firstWaypointSpdRest > myControllerAI.lastWaypointSpdRest && (i > myControllerAI.firstWaypointSpdRest || i < myControllerAI.lastWaypointSpdRest)))
 						{
 							myControllerAI.waypointsSpeeds[i] = myControllerAI.spdLimit;
 						}
@@ -183,7 +180,7 @@ public class IRDSNavigateTWaypoints : MonoBehaviour
 		           if(!myControllerAI.yellowFlag){
                        myControllerAI.waypointsSpeeds[j] = myControllerAI.GetMaxSpeed(j, IRDSWPManager.finalWaypointsSpeed, IRDSWPManager.finalWaypoints);
 					}else{
-                        if (j > myControllerAI.firstWaypointSpdRest && j < myControllerAI.lastWaypointSpdRest || (j > myControllerAI.firstWaypointSpdRest || j < myControllerAI.lastWaypointSpdRest))
+                        if (j > myControllerAI.firstWaypointSpdRest && j < myControllerAI.lastWaypointSpdRest || (myControllerAI.firstWaypointSpdRest > myControllerAI.lastWaypointSpdRest && (j > myControllerAI.firstWaypointSpdRest || j < myControllerAI.lastWaypointSpdRest)))
 						{
 							myControllerAI.waypointsSpeeds[j] = myControllerAI.spdLimit;
 						}
@@ -203,7 +200,7 @@ public class IRDSNavigateTWaypoints : MonoBehaviour
                         myControllerAI.waypointsSpeeds[i] = myControllerAI.GetMaxSpeed(i, IRDSWPManager.finalWaypointsSpeed, IRDSWPManager.finalWaypoints);
 					}else{
                         //if the speed where already adjusted before set the new limit if the new speed is higher
-                        if (i > myControllerAI.firstWaypointSpdRest && i < myControllerAI.lastWaypointSpdRest || (i > myControllerAI.firstWaypointSpdRest || i < myControllerAI.lastWaypointSpdRest))
+                        if (i > myControllerAI.firstWaypointSpdRest && i < myControllerAI.lastWaypointSpdRest || (myControllerAI.firstWaypointSpdRest > myControllerAI.lastWaypointSpdRest && (i > myControllerAI.firstWaypointSpdRest || i < myControllerAI.lastWaypointSpdRest)))
 						{
 							myControllerAI.waypointsSpeeds[i] = myControllerAI.spdLimit;
 						}
@@ -289,9 +286,8 @@ public class IRDSNavigateTWaypoints : MonoBehaviour
         //the right path to be used for the race
         if (nextOffsetTargetSpeed.z > 0 && Mathf.Abs(nextOffsetTargetSpeed.x) < manager.maxDistanceToKey) {
 			nonOffsetTargetNumber ++;
-			// The lap counter wraps at Count-1, not Count, so the last waypoint never becomes the
-			// target of this counter.
-			if(nonOffsetTargetNumber >= IRDSWPManager.finalWaypoints.Count - 1){
+			// Wraps once the car has passed the last waypoint.
+			if(nonOffsetTargetNumber >= IRDSWPManager.finalWaypoints.Count){
 				nonOffsetTargetNumber = 0;
 
                 //only when LAP CHYANGES!!!
@@ -320,7 +316,7 @@ public class IRDSNavigateTWaypoints : MonoBehaviour
             //be assigned to a fix a segment
             if (myControllerAI.yellowFlag)
 			{
-                if (wpIndexForSpeed > myControllerAI.firstWaypointSpdRest && wpIndexForSpeed < myControllerAI.lastWaypointSpdRest || (wpIndexForSpeed > myControllerAI.firstWaypointSpdRest || wpIndexForSpeed < myControllerAI.lastWaypointSpdRest))
+                if (wpIndexForSpeed > myControllerAI.firstWaypointSpdRest && wpIndexForSpeed < myControllerAI.lastWaypointSpdRest || (myControllerAI.firstWaypointSpdRest > myControllerAI.lastWaypointSpdRest && (wpIndexForSpeed > myControllerAI.firstWaypointSpdRest || wpIndexForSpeed < myControllerAI.lastWaypointSpdRest)))
 				{
 					myControllerAI.waypointsSpeeds[wpIndexForSpeed] = myControllerAI.spdLimit;
 					myControllerAI.waypointsSpeeds[itemsBeforeWaypointsSpeed] = myControllerAI.spdLimit;
