@@ -18,9 +18,11 @@ public class AICarTests
         ai.transform.position = route[0].position - new Vector3(0, 0, 1);
         Player.Step(1);
         Assert.Equal(-route[1].GetComponent<WaypointLogic>().carAcceleration, car.brakeInput);
+        Assert.Equal(0f, car.torqueInput);
         ai.transform.position = route[1].position - new Vector3(1, 0, 0);
         Player.Step(1);
         Assert.Equal(route[2].GetComponent<WaypointLogic>().carAcceleration, car.torqueInput);
+        Assert.Equal(0f, car.brakeInput);
         ai.transform.position = route[2].position + new Vector3(0, 0, 1);
         Player.Step(1);
         Assert.Equal(route[0].GetComponent<WaypointLogic>().carAcceleration, car.torqueInput);
@@ -39,6 +41,14 @@ public class AICarTests
             {
                 for (int mesh = 0; mesh < 6; mesh++) Assert.Equal(lod == shown, ai.lodReference[lod, mesh].activeSelf);
             }
+        }
+        // Fewer levels set in the inspector: the car still starts, with level 1 hidden when it has one.
+        foreach (int levels in new[] { 0, 1 })
+        {
+            ai = Scenes.AICar();
+            ai.lodLevels = levels;
+            Player.Step(1);
+            Assert.Equal(levels == 0, ai.transform.Find("geometry/sasiu_lod1").gameObject.activeSelf);
         }
     }
 }

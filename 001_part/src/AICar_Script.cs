@@ -36,10 +36,10 @@ public class AICar_Script : MonoBehaviour {
             }
         }
 
-        // oldLod starts at 1, so this pair hides levels 1 and 2 and leaves only level 0 shown; it
-        // needs level 2 to exist.
-        ActivateLod(2);
-        ActivateLod(0);
+        // oldLod starts at 1, so this pair hides levels 1 and 2 and leaves only level 0 shown; each
+        // call only runs when its level exists.
+        if (lodLevels > 1) ActivateLod(2);
+        if (lodLevels > 0) ActivateLod(0);
 
     }
 
@@ -48,12 +48,15 @@ public class AICar_Script : MonoBehaviour {
         NavigateTowardsWaypoint();
 
         carControl.steerInput = inputSteer;
-        // A negative waypoint value brakes with its magnitude; zero or above is throttle.
+        // A negative waypoint value brakes with its magnitude; zero or above is throttle. The other
+        // input is released.
         if (waypoints[currentWaypoint].carAcceleration < 0) {
             carControl.brakeInput = -1 * waypoints[currentWaypoint].carAcceleration;
+            carControl.torqueInput = 0;
         }
         else {
             carControl.torqueInput = waypoints[currentWaypoint].carAcceleration;
+            carControl.brakeInput = 0;
         }
 
         if (lodLevels > 0) {
