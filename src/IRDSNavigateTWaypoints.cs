@@ -25,7 +25,7 @@ public class IRDSNavigateTWaypoints : MonoBehaviour
     public bool Drawdebugarea = false;
 	IRDSCarControllerAI myControllerAI;
 	IRDSCarControllInput myControllerInput;
-    private Transform at;
+    private Transform carTransform;
 	public int itemsBeforeWaypointsSide = 0;
 	public int itemsBeforeWaypointsSpeed = 0;
 	public int previousWaypointsForSpeed = 0;
@@ -48,7 +48,7 @@ public class IRDSNavigateTWaypoints : MonoBehaviour
 		// Takes the first IRDSManager in the scene. Without one, manager is null and the later
 		// reads of maxDistanceToKey throw.
 		manager = FindObjectOfType (typeof(IRDSManager)) as IRDSManager;
-        at = transform;
+        carTransform = transform;
 		myControllerAI = GetComponent<IRDSCarControllerAI> ();
 		myControllerInput = GetComponent<IRDSCarControllInput>();
 	}
@@ -67,7 +67,7 @@ public class IRDSNavigateTWaypoints : MonoBehaviour
 
 			// The position of the car in the pit waypoint's local space. z > 0 means the car is
 			// already past that waypoint.
-			localTargetSpeed = IRDSWPManager.pitTransform[pitTargetNumber].InverseTransformPoint (at.position);
+			localTargetSpeed = IRDSWPManager.pitTransform[pitTargetNumber].InverseTransformPoint (carTransform.position);
 			
 			float distLeft = -myControllerAI.GetLookahead();
 			if(!myControllerAI.driveThroughPits){
@@ -121,12 +121,12 @@ public class IRDSNavigateTWaypoints : MonoBehaviour
             return;
 
 		} else {
-			localTargetSpeed = IRDSWPManager.finalWaypoints[wpIndexForSpeed].InverseTransformPoint (at.position);
-			localTargetSide = IRDSWPManager.WOffsetWaypointLane[offsetTargetNumber].InverseTransformPoint (at.position);
-			localOffsetTargetSpeed = IRDSWPManager.finalDynamicWaypointsOffset[dynamicTargetNumber].InverseTransformPoint (at.position);
+			localTargetSpeed = IRDSWPManager.finalWaypoints[wpIndexForSpeed].InverseTransformPoint (carTransform.position);
+			localTargetSide = IRDSWPManager.WOffsetWaypointLane[offsetTargetNumber].InverseTransformPoint (carTransform.position);
+			localOffsetTargetSpeed = IRDSWPManager.finalDynamicWaypointsOffset[dynamicTargetNumber].InverseTransformPoint (carTransform.position);
 			offsetTargetSide = IRDSWPManager.WOffsetWaypointLane[itemsBeforeWaypointsSide].InverseTransformPoint (myControllerAI.GetCenter().position);
 			dynamicOffsetTarget = IRDSWPManager.finalDynamicWaypointsOffset[offsetTargetNumberSpeed].InverseTransformPoint (myControllerAI.GetCenter().position);
-			offsetTargetSpeed = IRDSWPManager.finalWaypoints[itemsBeforeWaypointsSpeed].InverseTransformPoint (at.position);
+			offsetTargetSpeed = IRDSWPManager.finalWaypoints[itemsBeforeWaypointsSpeed].InverseTransformPoint (carTransform.position);
             //next checkpoint
             nextOffsetTargetSpeed = IRDSWPManager.finalWaypoints[nonOffsetTargetNumber].InverseTransformPoint(myControllerAI.GetCenter().position);
             nextLaneOffsetTargetSpeed = IRDSWPManager.finalDynamicWaypointsOffset[dynamicTargetNumber].InverseTransformPoint(myControllerAI.flPoint.position);
@@ -219,7 +219,7 @@ public class IRDSNavigateTWaypoints : MonoBehaviour
 			currentWaypointsForSpeed ++;
 		}
 		
-        Vector3 targetNextDynamicWaypointOffset = IRDSWPManager.finalWaypoints[previousWaypointsForSpeed].InverseTransformPoint(myControllerAI.GetCenter().position);
+        Vector3 previousOffsetTargetSpeed = IRDSWPManager.finalWaypoints[previousWaypointsForSpeed].InverseTransformPoint(myControllerAI.GetCenter().position);
 
         //check if the car has passed the checkpoiont; on this case get the next waypoint
         if (offsetTargetSpeed.z > 0 && Mathf.Abs(offsetTargetSpeed.x) < manager.maxDistanceToKey ) {
@@ -250,8 +250,8 @@ public class IRDSNavigateTWaypoints : MonoBehaviour
 			//now set the vectors
 			offsetTargetSide = IRDSWPManager.WOffsetWaypointLane[itemsBeforeWaypointsSide].InverseTransformPoint (myControllerAI.GetCenter().position);
 			dynamicOffsetTarget = IRDSWPManager.finalDynamicWaypointsOffset[offsetTargetNumberSpeed].InverseTransformPoint (myControllerAI.GetCenter().position);
-			targetNextDynamicWaypointOffset = IRDSWPManager.finalWaypoints[previousWaypointsForSpeed].InverseTransformPoint(myControllerAI.GetCenter().position);
-		}else if(targetNextDynamicWaypointOffset.z < 0){
+			previousOffsetTargetSpeed = IRDSWPManager.finalWaypoints[previousWaypointsForSpeed].InverseTransformPoint(myControllerAI.GetCenter().position);
+		}else if(previousOffsetTargetSpeed.z < 0){
             //calculate the wrogn way what is want to know it that we are facing the wrong way
             myControllerAI.wrongWay = true;
             previousWaypointsForSpeed -= 1;
@@ -277,7 +277,7 @@ public class IRDSNavigateTWaypoints : MonoBehaviour
             //now set the vectors
             offsetTargetSide = IRDSWPManager.WOffsetWaypointLane[itemsBeforeWaypointsSide].InverseTransformPoint(myControllerAI.GetCenter().position);
             dynamicOffsetTarget = IRDSWPManager.finalDynamicWaypointsOffset[offsetTargetNumberSpeed].InverseTransformPoint(myControllerAI.GetCenter().position);
-            targetNextDynamicWaypointOffset = IRDSWPManager.finalWaypoints[previousWaypointsForSpeed].InverseTransformPoint(myControllerAI.GetCenter().position);
+            previousOffsetTargetSpeed = IRDSWPManager.finalWaypoints[previousWaypointsForSpeed].InverseTransformPoint(myControllerAI.GetCenter().position);
         }
 
         //lap improvements
@@ -340,9 +340,9 @@ public class IRDSNavigateTWaypoints : MonoBehaviour
 			nextLaneOffsetTargetSpeed = IRDSWPManager.finalDynamicWaypointsOffset[dynamicTargetNumber].InverseTransformPoint (myControllerAI.flPoint.position);
 			nextLaneOffsetTargetSide = IRDSWPManager.WOffsetWaypointLane[offsetTargetNumber].InverseTransformPoint (myControllerAI.flPoint.position);
 			
-			localTargetSpeed = IRDSWPManager.finalWaypoints[wpIndexForSpeed].InverseTransformPoint (at.position);
-			localTargetSide = IRDSWPManager.WOffsetWaypointLane[offsetTargetNumber].InverseTransformPoint (at.position);
-            localOffsetTargetSpeed = IRDSWPManager.finalDynamicWaypointsOffset[dynamicTargetNumber].InverseTransformPoint(at.position);
+			localTargetSpeed = IRDSWPManager.finalWaypoints[wpIndexForSpeed].InverseTransformPoint (carTransform.position);
+			localTargetSide = IRDSWPManager.WOffsetWaypointLane[offsetTargetNumber].InverseTransformPoint (carTransform.position);
+            localOffsetTargetSpeed = IRDSWPManager.finalDynamicWaypointsOffset[dynamicTargetNumber].InverseTransformPoint(carTransform.position);
 		}
 		else if (localTargetSpeed.z < -myControllerAI.GetLookahead()*2 && Mathf.Abs(localTargetSpeed.x) < manager.maxDistanceToKey) {
 			//set previous and next waypoints
@@ -362,17 +362,16 @@ public class IRDSNavigateTWaypoints : MonoBehaviour
 			//calculate the way for the player
 			nextLaneOffsetTargetSpeed = IRDSWPManager.finalDynamicWaypointsOffset[dynamicTargetNumber].InverseTransformPoint (myControllerAI.flPoint.position);
 			nextLaneOffsetTargetSide = IRDSWPManager.WOffsetWaypointLane[offsetTargetNumber].InverseTransformPoint (myControllerAI.flPoint.position);
-			localTargetSpeed = IRDSWPManager.finalWaypoints[wpIndexForSpeed].InverseTransformPoint (at.position	);
-			localTargetSide = IRDSWPManager.WOffsetWaypointLane[offsetTargetNumber].InverseTransformPoint (at.position);
-			localOffsetTargetSpeed = IRDSWPManager.finalDynamicWaypointsOffset[dynamicTargetNumber].InverseTransformPoint(at.position);
+			localTargetSpeed = IRDSWPManager.finalWaypoints[wpIndexForSpeed].InverseTransformPoint (carTransform.position	);
+			localTargetSide = IRDSWPManager.WOffsetWaypointLane[offsetTargetNumber].InverseTransformPoint (carTransform.position);
+			localOffsetTargetSpeed = IRDSWPManager.finalDynamicWaypointsOffset[dynamicTargetNumber].InverseTransformPoint(carTransform.position);
 		}
 
         //calculate % to be able to find the distance for the nect section
-        float segmentProportion = offsetTargetSpeed.z;
-        float segmentDistance = segmentProportion - targetNextDynamicWaypointOffset.z;
+        float segmentDistance = offsetTargetSpeed.z - previousOffsetTargetSpeed.z;
         // The progress fraction between the previous and next checkpoints. A zero-length segment
         // gives 0 so there is no division by zero.
-        float relativePosition = segmentDistance == 0 ? 0 : segmentProportion/ segmentDistance;
+        float relativePosition = segmentDistance == 0 ? 0 : offsetTargetSpeed.z / segmentDistance;
 
         // Uses the cumulative distances. When the previous index is the last waypoint, its
         // cumulative distance counts as 0 so the wrap at the finish works.
