@@ -101,7 +101,7 @@ public class IRDSCarControllerAI : MonoBehaviour
 	}
 
 	// Stores the time since TimerStart; GetEllapsedTime returns it.
-	public void getEllapsedTime()
+	public void TimerStop()
 	{
 		ellapsedTime = Time.time - timerStart;
 	}

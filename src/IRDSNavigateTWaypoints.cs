@@ -102,7 +102,7 @@ public class IRDSNavigateTWaypoints : MonoBehaviour
 					}
 					// Both lap-time branches follow the same order: read the elapsed time, restart
 					// the timer, then add the elapsed time to the total.
-					myControllerAI.getEllapsedTime();
+					myControllerAI.TimerStop();
 					//reset the timer
 					myControllerAI.TimerStart();
 					//add time to the total race time if this is not the finish line
@@ -291,7 +291,7 @@ public class IRDSNavigateTWaypoints : MonoBehaviour
 				nonOffsetTargetNumber = 0;
 
                 //only when LAP CHYANGES!!!
-                myControllerAI.getEllapsedTime();
+                myControllerAI.TimerStop();
                 //reset the timer
 
                 myControllerAI.TimerStart();
