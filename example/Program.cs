@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 
 /// <summary>
-/// The program's start: runs one short scene per job and prints what the scripts computed.
+/// The program's start: runs one short scene for each thing the scripts do and prints what the scripts computed.
 /// </summary>
 public static class Program
 {
